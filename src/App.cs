@@ -10,6 +10,8 @@ using System.Xml;
 using FineReader.Setup.UI.Utility;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
+[assembly: BootstrapperApplication(typeof(FineReader.Setup.UI.App))]
+
 namespace FineReader.Setup.UI
 {
 	/// <summary>
@@ -48,9 +50,9 @@ namespace FineReader.Setup.UI
 				this.ValidateStartupConditions(document);
 				this.initTorlatixMsiLogAsUnicode();
 				// The argument is true when the UI is not in full mode. If the processes cannot be
-				// closed, no frame is shown and the engine still quits with code 0 unless the
-				// model has errors.
-				if (ProcessManager.CloseAllOurProcesses(!this.Model.IsFullUIMode))
+				// closed, no frame is shown and the engine quits with -1.
+				bool processesClosed = ProcessManager.CloseAllOurProcesses(!this.Model.IsFullUIMode);
+				if (processesClosed)
 				{
 					CreateFrame();
 				    RunMessageLoop();
@@ -61,13 +63,13 @@ namespace FineReader.Setup.UI
 				}
 
                 // Runs only after the dispatcher loop has ended.
-                this.Engine.Quit(this.Model.HasErrors ? -1 : 0);
+                this.Engine.Quit(!processesClosed || this.Model.HasErrors ? -1 : 0);
 			}
 			catch (Exception exception)
 			{
 				this.Log(LogLevel.Error, string.Format("App failed: {0}", (object) exception));
-				// Frame is still null if the failure happened before CreateFrame, and ShowMessage
-				// dereferences Frame.
+				// Frame is still null if the failure happened before CreateFrame; ShowMessage then
+				// shows an unowned box.
 				this.ShowMessage(exception.Message, null, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 				this.Engine.Quit(exception.HResult);
 			}
@@ -120,10 +122,7 @@ namespace FineReader.Setup.UI
 					this.Log(LogLevel.Verbose, string.Format("Condition: {0} is evaluated to {1}", conditionString, conditionRes));
 					if (!conditionRes)
 					{
-                        // The box is shown directly instead of through ShowMessage because Frame
-                        // does not exist yet. The throw that follows would show the same text a
-                        // second time from the catch in Run.
-                        System.Windows.Forms.MessageBox.Show(message, Resource.Common_Installer_Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        // The catch in Run shows the message.
 						throw new Exception(message);
 					}
 				}
@@ -133,6 +132,7 @@ namespace FineReader.Setup.UI
 		private void CreateFrame()
 		{
 			this.Frame = new Frame();
+			this.Frame.SwitchPage(typeof(DetectPage));
 			// In silent mode the window is shown once and then hidden, so it gets a native handle
 			// that message boxes and Engine.Apply can use without ever appearing on screen.
 			if (this.Model.IsSilentMode)
@@ -160,6 +160,10 @@ namespace FineReader.Setup.UI
 			if (string.IsNullOrEmpty(caption))
 			{
 				caption = Resource.Common_Installer_Title;
+			}
+			if (this.Frame == null)
+			{
+				return System.Windows.Forms.MessageBox.Show(message, caption, buttons, icon);
 			}
 			System.Windows.Forms.DialogResult result = System.Windows.Forms.DialogResult.None;
 		    
