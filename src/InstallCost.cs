@@ -54,9 +54,8 @@ namespace FineReader.Setup.UI
                 {
                     installDrive = di;
 
-                    // Case-sensitive here while the match above ignores case, so "c:\" versus
-                    // "C:\" adds the same drive twice and Add throws.
-                    if (!installDir.Equals(windowsDir))
+                    // Ignores case like the match above, so "c:\" and "C:\" are one drive.
+                    if (!installDir.Equals(windowsDir, StringComparison.InvariantCultureIgnoreCase))
                         drives.Add(installDrive, 0);
                 }
             }
@@ -69,7 +68,7 @@ namespace FineReader.Setup.UI
             InitializeDisks(installFolder);
 
             // какие продукты будем ставить 
-            List<string> packages = _packageModel.GetIdList();
+            string[] packages = _packageModel.GetIdList();
             foreach (string id in packages)
             {
                 //продукт выбран для установки
@@ -105,9 +104,8 @@ namespace FineReader.Setup.UI
                 if (!_packageModel.IsLocal(packageId))
                 {
                     long packageInstalledSize = _baData.GetPackageInstalledSize(packageId);
-                    // The comparison is between a Package object and a string id, so it decides
-                    // which drive receives the size.
-                    drives[package.Equals(Constants.Packages.Main) ? installDrive : windowsDrive] += packageInstalledSize;
+                    // The main package goes to the install drive, any other to the Windows drive.
+                    drives[packageId.Equals(Constants.Packages.Main) ? installDrive : windowsDrive] += packageInstalledSize;
                 }
                 // Packages without features are counted only when not yet installed, then feature
                 // costing is skipped.
