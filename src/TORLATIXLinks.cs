@@ -105,13 +105,13 @@ namespace FineReader.Setup.UI
         }
 
         /// <summary>
-        /// Only GettingStarted has a page; other topics send an empty Topic.
+        /// Only ContentOverview has a page; other topics send an empty Topic.
         /// </summary>
         static string topicToString(LinkOnlineHelpTopic topic)
         {
             switch (topic)
             {
-                case LinkOnlineHelpTopic.GettingStarted:
+                case LinkOnlineHelpTopic.ContentOverview:
                     return "Content/overview.htm";
             }
 
