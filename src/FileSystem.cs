@@ -111,7 +111,7 @@ namespace FineReader.Setup.UI
 
             // Брошенный при полном пути exception гарантировать, что мы cможем спокойно удалить
             // промежуточные, созданные автоматически, папки
-            while ((IsEmptyDirectory(dirFull)) && (!dirFull.Equals(dirParent)))
+            while ((IsEmptyDirectory(dirFull)) && (dirFull.FullName != dirParent.FullName))
             {
                 // Deletes only folders that are still empty, so a folder another process filled
                 // meanwhile stops the cleanup.
