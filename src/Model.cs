@@ -340,6 +340,17 @@ namespace FineReader.Setup.UI
         }
 
         /// <summary>
+        /// A failed step keeps its message until ApplyComplete reports the result.
+        /// </summary>
+        private void KeepApplyError(int status, string format, string packageId)
+        {
+            if (status < 0)
+            {
+                lastApplyError = string.Format(format, PackageDisplayName(packageId));
+            }
+        }
+
+        /// <summary>
         /// Once the user has cancelled, every answer to the engine is Cancel, so it rolls back.
         /// </summary>
         private void CancelIfRequested(ResultEventArgs e)
@@ -382,10 +393,7 @@ namespace FineReader.Setup.UI
         internal void OnCacheAcquireComplete(CacheAcquireCompleteEventArgs e)
         {
             CancelIfRequested(e);
-            if (e.Status < 0)
-            {
-                lastApplyError = string.Format(Resource.Apply_Acquire_Error, PackageDisplayName(e.PackageOrContainerId));
-            }
+            KeepApplyError(e.Status, Resource.Apply_Acquire_Error, e.PackageOrContainerId);
         }
 
         internal void OnCacheVerifyBegin(CacheVerifyBeginEventArgs e)
@@ -396,10 +404,7 @@ namespace FineReader.Setup.UI
         internal void OnCacheVerifyComplete(CacheVerifyCompleteEventArgs e)
         {
             CancelIfRequested(e);
-            if (e.Status < 0)
-            {
-                lastApplyError = string.Format(Resource.Apply_Acquire_Error, PackageDisplayName(e.PackageId));
-            }
+            KeepApplyError(e.Status, Resource.Apply_Acquire_Error, e.PackageId);
         }
 
         internal void OnExecutePackageBegin(ExecutePackageBeginEventArgs e)
@@ -414,10 +419,7 @@ namespace FineReader.Setup.UI
             {
                 NeedRestart = true;
             }
-            if (e.Status < 0)
-            {
-                lastApplyError = string.Format(Resource.Apply_Error_Package, PackageDisplayName(e.PackageId));
-            }
+            KeepApplyError(e.Status, Resource.Apply_Error_Package, e.PackageId);
         }
 
         internal void OnApplyProgress(ProgressEventArgs e)
