@@ -1,23 +1,14 @@
 using System;
-using System.IO;
-using System.Xml;
 using Xunit;
 
 namespace FineReader.Setup.UI.Tests
 {
     public class BootstrapperApplicationDataTests
     {
-        private static BootstrapperApplicationData Load()
-        {
-            var document = new XmlDocument();
-            document.Load(Path.Combine(AppContext.BaseDirectory, "BootstrapperApplicationData.xml"));
-            return new BootstrapperApplicationData(document);
-        }
-
         [Fact]
         public void ReadsBundlePackagesAndFeatures()
         {
-            BootstrapperApplicationData data = Load();
+            BootstrapperApplicationData data = Harness.LoadBundleData();
 
             Assert.Equal("TORLATIX FineReader 16", data.GetBundleDisplayName());
             Assert.Equal("Microsoft .NET Framework 4.7.2", data.GetPackageDisplayName("NetFx472Redist"));
@@ -35,7 +26,7 @@ namespace FineReader.Setup.UI.Tests
         [Fact]
         public void MissingPackageFallsBack()
         {
-            BootstrapperApplicationData data = Load();
+            BootstrapperApplicationData data = Harness.LoadBundleData();
 
             Assert.Equal("Nope", data.GetPackageDisplayName("Nope"));
             Assert.Equal("Nope", data.GetPackageUpgradeCode("Nope"));

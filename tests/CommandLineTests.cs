@@ -7,11 +7,6 @@ namespace FineReader.Setup.UI.Tests
 {
     public class CommandLineTests
     {
-        private static DetectRelatedBundleEventArgs RelatedBundle(RelatedOperation operation)
-        {
-            return new DetectRelatedBundleEventArgs("{00000000-0000-0000-0000-000000000001}", RelationType.Upgrade, "", true, 0, operation);
-        }
-
         [Fact]
         public void FirstInstallTakesBuiltInDefaults()
         {
@@ -64,7 +59,7 @@ namespace FineReader.Setup.UI.Tests
         public void UpgradeChangesNoOption()
         {
             Model model = Harness.Start("HF=0 INSTALLDIR=/tmp/new");
-            model.OnDetectRelatedBundle(RelatedBundle(RelatedOperation.MajorUpgrade));
+            model.OnDetectRelatedBundle(new DetectRelatedBundleEventArgs("{B}", RelationType.Upgrade, "", true, 0, RelatedOperation.MajorUpgrade));
             model.IsHotFolder = true;
 
             new CommandLine().ToModel(model);

@@ -41,13 +41,21 @@ namespace FineReader.Setup.UI.Tests
             App app = Create(commandLine, action, display);
             typeof(App).GetProperty("Current", Private).SetValue(null, app);
 
-            var document = new XmlDocument();
-            document.Load(Path.Combine(AppContext.BaseDirectory, "BootstrapperApplicationData.xml"));
-            typeof(App).GetProperty("BootstrapperApplicationData", Private).SetValue(app, new BootstrapperApplicationData(document));
+            typeof(App).GetProperty("BootstrapperApplicationData", Private).SetValue(app, LoadBundleData());
 
             var model = new Model();
             typeof(App).GetProperty("Model", Private).SetValue(app, model);
             return model;
+        }
+
+        /// <summary>
+        /// The bundle data of tests/BootstrapperApplicationData.xml, as App.Run loads it.
+        /// </summary>
+        internal static BootstrapperApplicationData LoadBundleData()
+        {
+            var document = new XmlDocument();
+            document.Load(Path.Combine(AppContext.BaseDirectory, "BootstrapperApplicationData.xml"));
+            return new BootstrapperApplicationData(document);
         }
     }
 }
