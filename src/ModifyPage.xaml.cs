@@ -37,6 +37,13 @@ namespace FineReader.Setup.UI
                 Frame.ReloadCurrentPage();
             }
             LanguageComboBox.SelectionChanged += OnLanguageComboBoxSelectionChanged;
+
+            // Without the full UI nobody can press Next, so the page moves on by itself with the
+            // action the model holds.
+            if (!Model.IsFullUIMode)
+            {
+                NextButton_Click(this, e);
+            }
         }
 
         private void OnLanguageComboBoxSelectionChanged(object o, SelectionChangedEventArgs args)
