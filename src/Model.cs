@@ -507,7 +507,8 @@ namespace FineReader.Setup.UI
         }
 
         /// <summary>
-        /// Asks the user once in full UI. While applying the window stays open: the engine rolls
+        /// Asks the user once in full UI; outside it nobody can be asked, so a cancel while
+        /// applying is accepted at once. While applying the window stays open: the engine rolls
         /// back and ApplyComplete leads on.
         /// </summary>
         internal bool CanCloseFrame()
@@ -518,6 +519,10 @@ namespace FineReader.Setup.UI
                 {
                     return false;
                 }
+                IsCancelled = true;
+            }
+            else if (!IsFullUIMode && isApplying)
+            {
                 IsCancelled = true;
             }
             return !isApplying;

@@ -62,17 +62,23 @@ namespace FineReader.Setup.UI.Tests
         }
 
         [Fact]
-        public void WindowClosesWithoutAskingOutsideFullUiButNotWhileApplying()
+        public void PassiveCancelWhileApplyingIsAcceptedAtOnceAndRollsBack()
         {
             Model model = Harness.Start(display: Display.Passive);
             Assert.True(model.CanCloseFrame());
+            Assert.False(model.IsCancelled);
 
             model.OnApplyBegin(new ApplyBeginEventArgs());
             Assert.False(model.CanCloseFrame());
+            Assert.True(model.IsCancelled);
 
-            model.OnApplyComplete(new ApplyCompleteEventArgs(0, ApplyRestart.None));
+            var progress = new ExecuteProgressEventArgs("FineReader", 50, 50);
+            model.OnExecuteProgress(progress);
+            Assert.Equal(Result.Cancel, progress.Result);
+
+            model.OnApplyComplete(new ApplyCompleteEventArgs(E_FAIL, ApplyRestart.None));
+            Assert.True(model.HasErrors);
             Assert.True(model.CanCloseFrame());
-            Assert.False(model.IsCancelled);
         }
     }
 }
