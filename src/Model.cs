@@ -493,7 +493,7 @@ namespace FineReader.Setup.UI
                 }
             }
 
-            // Made on first use: its transition table is static and filled only once.
+            // Made once, on first use.
             if (uiStateProcessor == null)
             {
                 uiStateProcessor = new UiStateProcessor(this);

@@ -178,9 +178,9 @@ namespace FineReader.Setup.UI
         }
 
         /// <summary>
-        /// This table is shared by all instances and filled once by the first constructor.
+        /// Each instance fills its own table, so its conditions read the model it was made for.
         /// </summary>
-        private readonly static ConditionExitsTable<State, System.Tuple<System.Type, System.Func<bool>>> Transitions = new ConditionExitsTable<State, System.Tuple<System.Type, System.Func<bool>>>();
+        private readonly ConditionExitsTable<State, System.Tuple<System.Type, System.Func<bool>>> Transitions = new ConditionExitsTable<State, System.Tuple<System.Type, System.Func<bool>>>();
 
         private void InitializeTransitions(Model model)
         {
