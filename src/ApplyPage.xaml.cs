@@ -184,6 +184,13 @@ namespace FineReader.Setup.UI
 		void App_CacheAcquireComplete(object sender, CacheAcquireCompleteEventArgs e)
 		{
 			this.Model.OnCacheAcquireComplete(e);
+			this.Dispatcher.Invoke(() => {
+				// Acquiring has ended, so the verify that follows shows its own text.
+				if (CurrentStage == InstallStage.Acquiring)
+				{
+					CurrentStage = InstallStage.Starting;
+				}
+			});
 		}
 
 		void App_CacheVerifyBegin(object sender, CacheVerifyBeginEventArgs e)
