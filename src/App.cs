@@ -176,6 +176,7 @@ namespace FineReader.Setup.UI
 					var owner = new NativeWindow();
 					owner.AssignHandle(new System.Windows.Interop.WindowInteropHelper(this.Frame).Handle);
 					result = System.Windows.Forms.MessageBox.Show(owner, message, caption, buttons, icon);
+					owner.ReleaseHandle();
 				});
 			return result;
 		}

@@ -21,7 +21,9 @@ namespace FineReader.Setup.UI
         {
             // Throws NullReferenceException if the subkey is missing; an existing key with no
             // children yields an empty string.
-            string[] subKeys = OpenBaseKey(location).OpenSubKey(subKey, false).GetSubKeyNames();
+            string[] subKeys;
+            using (RegistryKey key = OpenBaseKey(location).OpenSubKey(subKey, false))
+                subKeys = key.GetSubKeyNames();
             // Takes the first name in enumeration order, which the registry does not sort.
             return subKeys.Length <= 0 ? "" : subKeys[0];
         }

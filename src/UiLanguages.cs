@@ -316,6 +316,8 @@ namespace FineReader.Setup.UI
 
             if ((keyFrMachineNew != null) && (value == null))
                 value = keyFrMachineNew.GetValue(Constants.Registry.ValueInterfaceLanguage);
+            keyFrCurrent?.Close();
+            keyFrMachineNew?.Close();
 
             if (value != null)
             {
