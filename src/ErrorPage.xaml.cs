@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Text;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
 namespace FineReader.Setup.UI
 {
@@ -13,18 +14,18 @@ namespace FineReader.Setup.UI
         public ErrorPage()
         {
             Loaded += ErrorPage_Loaded;
-            Unloaded += (sender, e) => Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Unloaded");
+            Unloaded += (sender, e) => this.Log(LogLevel.Verbose, "Unloaded");
             InitializeComponent();
             FinishButton.Focus();
         }
         private void ErrorPage_Loaded(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, nameof(ErrorPage_Loaded) + ". Restart required:" + Model.NeedRestart.ToString());
+            this.Log(LogLevel.Verbose, nameof(ErrorPage_Loaded) + ". Restart required:" + Model.NeedRestart.ToString());
             // Once an error is shown, cancelling needs no confirmation.
             Model.DisableCancelConfirm();
 
             // Set page based on install action
-            bool uninstall = Model.InstallAction == Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LaunchAction.Uninstall;
+            bool uninstall = Model.InstallAction == LaunchAction.Uninstall;
             if (uninstall)
             {
                 // The install texts come from the markup; only uninstall replaces them.
@@ -52,7 +53,7 @@ namespace FineReader.Setup.UI
         }
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "CancelButton_Click");
+            this.Log(LogLevel.Verbose, "CancelButton_Click");
 
             Model.PageExit(this, UiStateProcessor.PageExit.Cancel);
         }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
 namespace FineReader.Setup.UI
 {
@@ -11,14 +12,14 @@ namespace FineReader.Setup.UI
         public FeaturePage()
         {
             Loaded += Page_Loaded;
-            Unloaded += (sender, e) => Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Unloaded");
+            Unloaded += (sender, e) => this.Log(LogLevel.Verbose, "Unloaded");
 
             InitializeComponent();
         }
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Loaded");
+            this.Log(LogLevel.Verbose, "Loaded");
 
             LoadModel();
 
@@ -53,7 +54,7 @@ namespace FineReader.Setup.UI
             HotFolderCheckBox.IsChecked = Model.IsHotFolder;
             CompareDocumentsCheckBox.IsChecked = Model.IsCompareDocuments;
 
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Model loaded.");
+            this.Log(LogLevel.Verbose, "Model loaded.");
         }
 
         private void SaveModel()
@@ -66,12 +67,12 @@ namespace FineReader.Setup.UI
             Model.IsHotFolder = HotFolderCheckBox.IsChecked.GetValueOrDefault();
             Model.IsCompareDocuments = CompareDocumentsCheckBox.IsChecked.GetValueOrDefault();
 
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Model saved.");
+            this.Log(LogLevel.Verbose, "Model saved.");
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "BackButton_Click");
+            this.Log(LogLevel.Verbose, "BackButton_Click");
 
             SaveModel();
             Model.PageExit(this, UiStateProcessor.PageExit.Back);
@@ -79,7 +80,7 @@ namespace FineReader.Setup.UI
 
         private void NextButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "NextButton_Click");
+            this.Log(LogLevel.Verbose, "NextButton_Click");
 
             SaveModel();
             Model.PageExit(this, UiStateProcessor.PageExit.Next);
@@ -87,7 +88,7 @@ namespace FineReader.Setup.UI
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "CancelButton_Click");
+            this.Log(LogLevel.Verbose, "CancelButton_Click");
 
             Model.PageExit(this, UiStateProcessor.PageExit.Cancel);
         }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
 namespace FineReader.Setup.UI
 {
@@ -11,7 +12,7 @@ namespace FineReader.Setup.UI
         public RegularOptionsPage()
         {
             Loaded += Page_Loaded;
-            Unloaded += (sender, e) => Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Unloaded");
+            Unloaded += (sender, e) => this.Log(LogLevel.Verbose, "Unloaded");
 
             InitializeComponent();
 
@@ -30,7 +31,7 @@ namespace FineReader.Setup.UI
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Loaded");
+            this.Log(LogLevel.Verbose, "Loaded");
 
             LoadModel();
 
@@ -64,7 +65,7 @@ namespace FineReader.Setup.UI
             UpdatesSilentlyCheckBox.IsChecked = Model.IsUpdates && Model.IsUpdatesNoPrompt;
             SSRAutorunCheckBox.IsChecked = Model.IsScreenshotReaderOpt;
 
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Model loaded.");
+            this.Log(LogLevel.Verbose, "Model loaded.");
         }
 
         private void SaveModel()
@@ -77,12 +78,12 @@ namespace FineReader.Setup.UI
             Model.IsScreenshotReaderOpt = SSRAutorunCheckBox.IsChecked.GetValueOrDefault()
                 && Model.IsScreenshotReader;
 
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Model saved.");
+            this.Log(LogLevel.Verbose, "Model saved.");
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "BackButton_Click");
+            this.Log(LogLevel.Verbose, "BackButton_Click");
 
             SaveModel();
             Model.PageExit(this, UiStateProcessor.PageExit.Back);
@@ -90,7 +91,7 @@ namespace FineReader.Setup.UI
 
         private void NextButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "NextButton_Click");
+            this.Log(LogLevel.Verbose, "NextButton_Click");
 
             SaveModel();
             Model.PageExit(this, UiStateProcessor.PageExit.Next);
@@ -98,7 +99,7 @@ namespace FineReader.Setup.UI
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "CancelButton_Click");
+            this.Log(LogLevel.Verbose, "CancelButton_Click");
 
             Model.PageExit(this, UiStateProcessor.PageExit.Cancel);
         }

@@ -9,13 +9,13 @@ namespace FineReader.Setup.UI {
         public SetupTypePage() {
             this.Loaded += new RoutedEventHandler(Page_Loaded);
             this.Unloaded += new RoutedEventHandler((sender, e) => {
-                Extension.Log(this, LogLevel.Verbose, "Unloaded");
+                this.Log(LogLevel.Verbose, "Unloaded");
             });
             InitializeComponent();
         }
 
         private void Page_Loaded(object sender, RoutedEventArgs e) {
-            Extension.Log(this, LogLevel.Verbose, "Loaded");
+            this.Log(LogLevel.Verbose, "Loaded");
             LoadModel();
             // Outside full UI mode the page is skipped at once, but only after LoadModel has run,
             // so the model's values still pass through unchanged.
@@ -60,19 +60,19 @@ namespace FineReader.Setup.UI {
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e) {
-            Extension.Log(this, LogLevel.Verbose, "BackButton_Click");
+            this.Log(LogLevel.Verbose, "BackButton_Click");
             SaveModel();
             this.Model.PageExit(this, UiStateProcessor.PageExit.Back);
         }
 
         private void NextButton_Click(object sender, RoutedEventArgs e) {
-            Extension.Log(this, LogLevel.Verbose, "NextButton_Click");
+            this.Log(LogLevel.Verbose, "NextButton_Click");
             SaveModel();
             this.Model.PageExit(this, UiStateProcessor.PageExit.Next);
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e) {
-            Extension.Log(this, LogLevel.Verbose, "CancelButton_Click");
+            this.Log(LogLevel.Verbose, "CancelButton_Click");
             // Cancel skips SaveModel, so edits on this page are not written back to the model.
             this.Model.PageExit(this, UiStateProcessor.PageExit.Cancel);
         }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using WinForms = System.Windows.Forms;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 
 namespace FineReader.Setup.UI
 {
@@ -24,7 +25,7 @@ namespace FineReader.Setup.UI
         public UserMessagePage(string message)
         {
             Loaded += Frame_Loaded;
-            Unloaded += (sender, e) => Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Unloaded");
+            Unloaded += (sender, e) => this.Log(LogLevel.Verbose, "Unloaded");
 
             InitializeComponent();
 
@@ -33,7 +34,7 @@ namespace FineReader.Setup.UI
 
         private void Frame_Loaded(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "Loaded");
+            this.Log(LogLevel.Verbose, "Loaded");
             Title = Resource.Common_Installer_Title;
             // All buttons are hidden first so only the set for Buttons is shown; unknown values
             // show only OK.
@@ -79,7 +80,7 @@ namespace FineReader.Setup.UI
 
         private void NoButton_Click(object sender, RoutedEventArgs e)
         {
-            Extension.Log(this, Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "No_Button_Click");
+            this.Log(LogLevel.Verbose, "No_Button_Click");
             Result = WinForms.DialogResult.No;
             Close();
         }
