@@ -67,7 +67,7 @@ namespace FineReader.Setup.UI
 			}
 			catch (Exception exception)
 			{
-				this.Log(LogLevel.Error, string.Format("App failed: {0}", (object) exception));
+				this.Log(LogLevel.Error, string.Format("App failed: {0}", exception));
 				// Frame is still null if the failure happened before CreateFrame; ShowMessage then
 				// shows an unowned box.
 				this.ShowMessage(exception.Message, null, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);

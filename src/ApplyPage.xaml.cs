@@ -306,14 +306,14 @@ namespace FineReader.Setup.UI
 				value = 100;
 			}
 
-			this.Dispatcher.Invoke((Action)(() => {
+			this.Dispatcher.Invoke(() => {
 				// The bar only moves forward, so a lower reading from another phase never makes it
 				// drop back.
 				if (StatusProgressBar.Value < value)
 				{
 					StatusProgressBar.Value = value;
 				}
-			}));
+			});
 		}
 
 		void updateProgressValue()

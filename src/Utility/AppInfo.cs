@@ -75,7 +75,7 @@ namespace FineReader.Setup.UI.Utility
                 AppName = appName,
                 MutexName = "Local\\" + appId + "L-" + guid, // L - local
                 ClassName = classPrefix + "-" + guid, // torlatix window class name pattern
-                CloseMsg = (uint?)WinApiWrp.WM_CLOSE,
+                CloseMsg = WinApiWrp.WM_CLOSE,
             });
         }
 
