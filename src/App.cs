@@ -93,8 +93,7 @@ namespace FineReader.Setup.UI
 			{
 				return;	// nowhere to grab a condition
 			}
-			var countConditionsNode = nodes.Count;
-			for (int i = 0; i < countConditionsNode; i++)
+			for (int i = 0; i < nodes.Count; i++)
 			{
 				// The ?. guards only a null Attributes collection. A node missing the Condition or
 				// Message attribute still throws on .Value.

@@ -220,12 +220,10 @@ namespace FineReader.Setup.UI
 		{
 			this.Model.OnExecutePackageBegin(e);
 			this.Dispatcher.Invoke(() => {
-				var stage = InstallStage.Packages;
 				var packageName = App.BootstrapperApplicationData.GetPackageDisplayName(e.PackageId);
 
-				CurrentStage = stage;
-				var statutTextBlockText = string.Format((Model.InstallAction == LaunchAction.Uninstall)? Resource.Apply_Package_Uninstall: Resource.Apply_Package_Install, packageName);
-                StageTextBlock.Text = statutTextBlockText;
+				CurrentStage = InstallStage.Packages;
+				StageTextBlock.Text = string.Format((Model.InstallAction == LaunchAction.Uninstall)? Resource.Apply_Package_Uninstall: Resource.Apply_Package_Install, packageName);
 			});
 		}
 
@@ -318,8 +316,7 @@ namespace FineReader.Setup.UI
 
 		void updateProgressValue()
 		{
-			double value = calcCurrentProgressValue();
-			setProgressValue(value);
+			setProgressValue(calcCurrentProgressValue());
 		}
 
 		#region IPage Members

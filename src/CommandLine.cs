@@ -33,8 +33,7 @@ namespace FineReader.Setup.UI
                     @"TORLATIX FineReader 16");
 
                 // Properties for the first installation.
-                string InstallDir = ExtractStringValue("INSTALLDIR", programFiles);
-                model.Location = InstallDir;
+                model.Location = ExtractStringValue("INSTALLDIR", programFiles);
 
                 model.IsCompareDocuments = ExtractBoolValue("COMPARATOR", true);
                 model.IsHotFolder = ExtractBoolValue("HF", true);
@@ -58,8 +57,7 @@ namespace FineReader.Setup.UI
                 model.IsStatisticsAllowed = ExtractBoolValue("STATISTICS_ALLOWED", false);
 
                 // A missing or non-numeric value keeps the current language.
-                int? langId = ExtractIntValue("Language", model.ProductLanguage);
-                model.ProductLanguage = langId.HasValue ? langId.GetValueOrDefault() : model.ProductLanguage;
+                model.ProductLanguage = ExtractIntValue("Language", model.ProductLanguage) ?? model.ProductLanguage;
 
                 model.IsDontAskAboutDefault = ExtractBoolValue("DONT_ASK_ABOUT_DEFAULT", model.IsDontAskAboutDefault);
 
@@ -67,8 +65,7 @@ namespace FineReader.Setup.UI
 
                 model.IsDebugSlidesMode = ExtractBoolValue("DebugSlidesMode", model.IsDebugSlidesMode);
 
-                string sn = ExtractStringValue("SN", "");
-                model.SN = sn;
+                model.SN = ExtractStringValue("SN", "");
             }
 
             // For modify or repair the options start from the current model values, so only

@@ -54,8 +54,7 @@ namespace FineReader.Setup.UI
             // Engine callbacks come on a non-UI thread; Invoke blocks until the text is set.
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = Resource.Detect_Begin + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = Resource.Detect_Begin + "\r\n";
             }));
         }
 
@@ -107,8 +106,7 @@ namespace FineReader.Setup.UI
 
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Package_Begin, App.BootstrapperApplicationData.GetPackageDisplayName(e.PackageId)) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Package_Begin, App.BootstrapperApplicationData.GetPackageDisplayName(e.PackageId)) + "\r\n";
             }));
         }
 
@@ -118,8 +116,7 @@ namespace FineReader.Setup.UI
             Model.OnDetectFeature(e.PackageId, e.FeatureId, e.State);
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Package_Feature, e.FeatureId, e.State) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Package_Feature, e.FeatureId, e.State) + "\r\n";
             }));
         }
 
@@ -129,8 +126,7 @@ namespace FineReader.Setup.UI
             Model.OnDetectPackageComplete(e.PackageId, e.State);
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Package_Complete, e.State) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Package_Complete, e.State) + "\r\n";
             }));
         }
 
@@ -139,8 +135,7 @@ namespace FineReader.Setup.UI
             this.LogHandler("App_DetectUpdateBegin", e.UpdateLocation??"");
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = Resource.Detect_Update + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = Resource.Detect_Update + "\r\n";
             }));
         }
 
@@ -149,8 +144,7 @@ namespace FineReader.Setup.UI
             this.LogHandler("App_DetectUpdate", $"{e.Version}");
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Version, e.Version) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Version, e.Version) + "\r\n";
             }));
         }
 
@@ -159,8 +153,7 @@ namespace FineReader.Setup.UI
             this.LogHandler("App_DetectUpdateComplete", e.UpdateLocation??"");
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Location, e.UpdateLocation)  + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Location, e.UpdateLocation)  + "\r\n";
             }));
         }
 
@@ -170,8 +163,7 @@ namespace FineReader.Setup.UI
             Model.OnDetectRelatedBundle(e);
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Related_Bundle, e.ProductCode, e.Operation) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Related_Bundle, e.ProductCode, e.Operation) + "\r\n";
             }));
         }
 
@@ -180,8 +172,7 @@ namespace FineReader.Setup.UI
             this.LogHandler("App_DetectRelatedMsiPackage", $"package: {e.PackageId}, version: {e.Version}, operation: {e.Operation}");
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = String.Format(Resource.Detect_Related_Package, e.PackageId, e.Operation) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = String.Format(Resource.Detect_Related_Package, e.PackageId, e.Operation) + "\r\n";
             }));
             // Here the status text is updated before the model is told, the reverse order from the
             // other handlers.
@@ -200,15 +191,13 @@ namespace FineReader.Setup.UI
                 // shows only briefly.
                 Dispatcher.Invoke(new Action(() =>
                 {
-                    string s = Model.ErrorMessage + "\r\n";
-                    StatusTextBlock.Text = s;
+                    StatusTextBlock.Text = Model.ErrorMessage + "\r\n";
                 }));
             }
 
             Dispatcher.Invoke(new Action(() =>
             {
-                string s = string.Format(Resource.Detect_Complete, Model.InstallAction) + "\r\n";
-                StatusTextBlock.Text = s;
+                StatusTextBlock.Text = string.Format(Resource.Detect_Complete, Model.InstallAction) + "\r\n";
             }));
             // The wizard always advances after detection, even with errors; the next page must
             // handle HasErrors.

@@ -66,12 +66,11 @@ namespace FineReader.Setup.UI
 
 			Dispatcher.Invoke(new Action(() =>
 				{
-					var statusText = String.Format(Resource.Detect_Package_Begin,
-						App.BootstrapperApplicationData.GetPackageDisplayName(e.PackageId))+ " " + 
-						String.Format(Resource.Detect_Package_Complete, e.State) +"\r\n";
 					// Each event replaces the status text rather than appending, so only the
 					// latest message is visible.
-					StatusTextBlock.Text = statusText;
+					StatusTextBlock.Text = String.Format(Resource.Detect_Package_Begin,
+						App.BootstrapperApplicationData.GetPackageDisplayName(e.PackageId))+ " " + 
+						String.Format(Resource.Detect_Package_Complete, e.State) +"\r\n";
 				}));
 		}
 
@@ -83,8 +82,7 @@ namespace FineReader.Setup.UI
 
 			Dispatcher.Invoke(new Action(() =>
 			{
-				var statusText = String.Format(Resource.Detect_Package_Feature, e.FeatureId, e.State)+"\r\n";
-				StatusTextBlock.Text = statusText;
+				StatusTextBlock.Text = String.Format(Resource.Detect_Package_Feature, e.FeatureId, e.State)+"\r\n";
 			}));
 		}
 
@@ -99,16 +97,14 @@ namespace FineReader.Setup.UI
 			{
 				Dispatcher.Invoke(new Action(() =>
 				{
-					var statusText = (Model.ErrorMessage)+"\r\n";
-					StatusTextBlock.Text = statusText;
+					StatusTextBlock.Text = Model.ErrorMessage+"\r\n";
 				}));
 			}
 			else
 			{
 				Dispatcher.Invoke(new Action(() =>
 				{
-					var statusText = String.Format(Resource.Detect_Complete, e.Execute)+"\r\n";
-					StatusTextBlock.Text = statusText;
+					StatusTextBlock.Text = String.Format(Resource.Detect_Complete, e.Execute)+"\r\n";
 				}));
 			}
 		}
@@ -122,8 +118,7 @@ namespace FineReader.Setup.UI
 			{
 				// The final message reports the requested install action, not the plan status from
 				// the event.
-				var statusText = String.Format(Resource.Detect_Complete,Model.InstallAction)+"\r\n";
-				StatusTextBlock.Text = statusText;
+				StatusTextBlock.Text = String.Format(Resource.Detect_Complete,Model.InstallAction)+"\r\n";
 			}));
 
 			// Planning completion is the only automatic exit from this page; it always moves to

@@ -257,9 +257,7 @@ namespace FineReader.Setup.UI
             Language language = GetByLocale(model.ProductLanguage);
             if (language == null)
             {
-                String message = Constants.InvalidCommandLineErrorLog;
-
-                model.Log(LogLevel.Error, "*** ERROR: " + message + " /Language=" +
+                model.Log(LogLevel.Error, "*** ERROR: " + Constants.InvalidCommandLineErrorLog + " /Language=" +
                     model.ProductLanguage.ToString());
                 return false;
             }

@@ -119,7 +119,7 @@ namespace FineReader.Setup.UI.Utility
             }
             catch (Exception ex)
             {
-                ErrorMessage = ErrorMessage = string.Format(RUNNER_CREATION_ERROR_MESSAGE, ex.Message);
+                ErrorMessage = string.Format(RUNNER_CREATION_ERROR_MESSAGE, ex.Message);
                 app = null;
                 return;
             }
