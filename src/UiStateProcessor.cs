@@ -86,44 +86,44 @@ namespace FineReader.Setup.UI
             // to StartPage.
             var currentPageType = page?.GetType();
             var state = new State(currentPageType, next);
-            List<System.Tuple<System.Type, System.Func<bool>>> transitItem;
-            if (!Transitions.TryGetValue(state, out transitItem))
+            List<System.Tuple<System.Type, System.Func<bool>>> candidates;
+            if (!Transitions.TryGetValue(state, out candidates))
             {
                 throw new System.Exception("Invalid page transition: " + currentPageType?.ToString() + " -> " + next.ToString());
             }
 
-            foreach (var i in transitItem)
+            foreach (var candidate in candidates)
             {
-                if (i.Item2 == null || i.Item2.Invoke())
+                if (candidate.Item2 == null || candidate.Item2.Invoke())
                 {
-                    this.Log(LogLevel.Verbose, "Page transition: " + currentPageType?.ToString() + " -> " + next.ToString() + " = " + i.Item1?.ToString());
-                    return i.Item1;
+                    this.Log(LogLevel.Verbose, "Page transition: " + currentPageType?.ToString() + " -> " + next.ToString() + " = " + candidate.Item1?.ToString());
+                    return candidate.Item1;
                 }
             }
 
             // Reached when no candidate's condition holds. For example, RegularOptionsPage Back
             // has two complementary conditions and no unconditional fallback.
-            throw new System.Exception("Invalid page transition: " + currentPageType?.ToString() + " -> " + next.ToString() + " " + transitItem?.ToString());
+            throw new System.Exception("Invalid page transition: " + currentPageType?.ToString() + " -> " + next.ToString() + " " + candidates?.ToString());
         }
 
         private void AddAutoTransitions(Model model, System.Type current, PageExit next, PageExit nextAuto = PageExit.NextAuto)
         {
-            List<System.Tuple<System.Type, System.Func<bool>>> transitItem;
+            List<System.Tuple<System.Type, System.Func<bool>>> candidates;
             // The plain transition must be registered before this call, or it throws. For that
             // reason each Init method adds Next before its auto variant.
-            if (!Transitions.TryGetValue(new State(current, next), out transitItem))
+            if (!Transitions.TryGetValue(new State(current, next), out candidates))
             {
                 throw new System.Exception("Page transition not initialized: " + current?.ToString() + " -> " + next.ToString());
             }
             // This is a copy, so anything added to the Next list later does not show up in the
             // auto variant.
-            var a = transitItem.ToList();
+            var autoCandidates = candidates.ToList();
             // Exclude current page if auto-navigation is disabled.
-            a.Insert(0, new System.Tuple<System.Type, System.Func<bool>>(current, () => !model.AutoGoNext));
+            autoCandidates.Insert(0, new System.Tuple<System.Type, System.Func<bool>>(current, () => !model.AutoGoNext));
             AddTransition(
                 current,
                 nextAuto,
-                a
+                autoCandidates
             );
         }
 
@@ -133,12 +133,12 @@ namespace FineReader.Setup.UI
         /// </summary>
         private class State
         {
-            private readonly System.Type _state;
+            private readonly System.Type _page;
             private readonly PageExit _exit;
 
             private bool Equals(State other)
             {
-                return _state == other._state && _exit == other._exit;
+                return _page == other._page && _exit == other._exit;
             }
 
             public override bool Equals(object obj)
@@ -156,7 +156,7 @@ namespace FineReader.Setup.UI
                     // The hash of a null type counts as 0. For example, the null page with Next
                     // (0) gives (0*397)^0 = 0. unchecked lets the multiply wrap instead of
                     // throwing.
-                    return ((_state != null ? _state.GetHashCode() : 0) * 397) ^ (int)_exit;
+                    return ((_page != null ? _page.GetHashCode() : 0) * 397) ^ (int)_exit;
                 }
             }
 
@@ -170,9 +170,9 @@ namespace FineReader.Setup.UI
                 return !object.Equals(left, right);
             }
 
-            public State(System.Type state, PageExit exit)
+            public State(System.Type page, PageExit exit)
             {
-                _state = state;
+                _page = page;
                 _exit = exit;
             }
         }
