@@ -115,16 +115,16 @@ namespace FineReader.Setup.UI
             // если есть фичи
             foreach(var keyPair in package.Features)
             {
-                string feaureId = keyPair.Key;
+                string featureId = keyPair.Key;
 
                 //считаем только запрошенные фичи (плюс переустановка чего-либо)
-                bool root = package.IsRequested(feaureId) &&
-                    (package.GetFeatureState(feaureId) != FeatureState.Local || isReinstall);
+                bool counted = package.IsRequested(featureId) &&
+                    (package.GetFeatureState(featureId) != FeatureState.Local || isReinstall);
 
-                if (!root)
+                if (!counted)
                     continue;
 
-                PlanDiskSpaceForFeature(feaureId, packageId);
+                PlanDiskSpaceForFeature(featureId, packageId);
             }
         }
 
@@ -189,11 +189,11 @@ namespace FineReader.Setup.UI
             this.Log(LogLevel.Verbose, string.Format("Volume: '{0}'; required space: {1} KB; available space: {2} KB.",
                 d.Name, requiredSize / 1024, d.AvailableFreeSpace / 1024));
             // Equal free and required space counts as out of space.
-            bool val = (d.AvailableFreeSpace <= requiredSize);
+            bool outOfSpace = (d.AvailableFreeSpace <= requiredSize);
 
-            if (val)
+            if (outOfSpace)
                 this.Log(LogLevel.Error, "Out od disk space: '" + d.Name + "'");
-            return val;
+            return outOfSpace;
         }
 
         // Возвращает информацию о том, на каких дисках мало места

@@ -24,7 +24,7 @@ namespace FineReader.Setup.UI
         
         public UserMessagePage(string message)
         {
-            Loaded += Frame_Loaded;
+            Loaded += UserMessagePage_Loaded;
             Unloaded += (sender, e) => this.Log(LogLevel.Verbose, "Unloaded");
 
             InitializeComponent();
@@ -32,7 +32,7 @@ namespace FineReader.Setup.UI
             MessageText.Text = message;
         }
 
-        private void Frame_Loaded(object sender, RoutedEventArgs e)
+        private void UserMessagePage_Loaded(object sender, RoutedEventArgs e)
         {
             this.Log(LogLevel.Verbose, "Loaded");
             Title = Resource.Common_Installer_Title;

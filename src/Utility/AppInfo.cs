@@ -143,12 +143,12 @@ namespace FineReader.Setup.UI.Utility
         {
             try
             {
-                bool result = false;
+                bool createdNew;
                 // Creating the mutex with createdNew false means another process already holds it;
                 // disposing releases our handle.
-                using (var mutex = new Mutex(false, MutexName, out result))
+                using (var mutex = new Mutex(false, MutexName, out createdNew))
                 {
-                    return !result;
+                    return !createdNew;
                 }
             }
             catch (UnauthorizedAccessException)
